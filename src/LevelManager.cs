@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class LevelManager : MonoBehaviour {
+	// Use this for initialization
+	void Awake () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+	public void LoadLevel(int scene)
+	{
+		LoadingManager.LoadScene (scene);
+	}
+
+	/// <summary>
+	/// Saves right away so the name is on disk even if the app closes.
+	/// </summary>
+	public void LastPlayed(string name)
+	{
+		PlayerPrefs.SetString ("LastPlayed", name);
+		PlayerPrefs.Save ();
+	}
+}
