@@ -12,7 +12,7 @@ using Object = UnityEngine.Object;
 /// </summary>
 public static class Example
 {
-	public const string Usage = "commands: character N | tap | left/right down/up | grow | boost | slow | star | shield | slowcar | stun | pause | options | shop | characters | unlock | restart | music V | sfx V | throw | block | deactivate | gizmos | put NAME WHERE | wait S | show";
+	const string Usage = "commands: character N | tap | left/right down/up | grow | boost | slow | star | shield | slowcar | stun | pause | options | shop | characters | unlock | restart | music V | sfx V | throw | block | deactivate | gizmos | put NAME WHERE | wait S | show";
 	public static Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
 	public static void Main()
@@ -313,7 +313,7 @@ public static class Example
 		}
 	}
 
-	static bool Down(string word) => word == "down" || (word == "up" ? false : throw new FormatException());
+	static bool Down(string word) => word == "down" ? true : word == "up" ? false : throw new FormatException();
 
 	static GameObject Named(string name) => GameObject.Find(name) ?? throw new KeyNotFoundException(name);
 
@@ -360,7 +360,7 @@ public static class Example
 			Console.WriteLine($"{shown.name} [{shown.tag}] at {shown.transform.position} {shown.transform.rotation}: " + string.Join("; ", shown.components.Skip(1).Select(c => $"{c.GetType().Name} {c}")));
 	}
 
-	public static string Status()
+	static string Status()
 	{
 		IEnumerable<string> texts = Engine.objects.SelectMany(o => o.components.OfType<Text>()).Select(t => $"{t.gameObject.name} {t.text}");
 		return string.Join(" | ", texts) + $" | Health {GameObject.FindWithTag("HealthBar").GetComponent<Image>().fillAmount:0.##} | TimeScale {Time.timeScale}";
