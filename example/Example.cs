@@ -97,8 +97,9 @@ public static class Example
 		{
 			GameObject button = Make(ability + "Ability", gc);
 			button.AddComponent<Image>();
-			button.AddComponent<AbilityCooldown>().timer = 20;
-			button.GetComponent<AbilityCooldown>().sound = Clip(ability + "Ready");
+			AbilityCooldown cooldown = button.AddComponent<AbilityCooldown>();
+			cooldown.timer = 20;
+			cooldown.sound = Clip(ability + "Ready");
 			Make(ability + "Button", button).AddComponent<Button>();
 		}
 
