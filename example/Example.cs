@@ -207,7 +207,7 @@ public static class Example
 		Obstacle("Obstacle");
 		GameObject barrel = Obstacle("Barrel");
 		barrel.AddComponent<Rigidbody>();
-		barrel.AddComponent<BarrelRotator>().speed = 30;
+		barrel.AddComponent<BarrelRotator>().speed = 0.5f;
 		Prefab("Tree").AddComponent<Rotator>().roty = 1;
 		Prefab("Walker").AddComponent<WalkBehavior>();
 		GameObject fire = Prefab("Fire");

@@ -18,8 +18,8 @@ public class BarrelRotator : MonoBehaviour {
 	void Update () {
 		transform.position = new Vector3 (transform.position.x, Mathf.Clamp(transform.position.y, -0.3f,5), Mathf.Clamp (transform.position.z, -7, 5));
 		Vector3 velocity = rb.velocity;
-		// Overwrites x velocity every frame, e.g. speed 30 at 60 fps gives 2*30/60 = 1.
-		velocity.x = (2*speed)*Time.deltaTime;
+		// Overwrites x velocity every frame, e.g. speed 0.5 gives 1.
+		velocity.x = 2*speed;
 		rb.velocity = velocity;
 	}
 }

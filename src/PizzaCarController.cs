@@ -30,6 +30,7 @@ public class PizzaCarController : MonoBehaviour
     string[] direction = { "TurnRight", "TurnLeft" };
 
 	bool stunned;
+	Coroutine normal;
 
 	PlayerHealth health;
 
@@ -70,8 +71,9 @@ public class PizzaCarController : MonoBehaviour
 		// castPoint.
 		if (Physics.Raycast(castPoint.position, Vector3.forward, 5))
 		{
-			animParent.SetTrigger(direction[Random.Range(0, direction.Length)]);
-			animParent.ResetTrigger(direction[Random.Range(0, direction.Length)]);
+			int turn = Random.Range(0, direction.Length);
+			animParent.SetTrigger(direction[turn]);
+			animParent.ResetTrigger(direction[1 - turn]);
 		}
 
 	}
@@ -112,9 +114,9 @@ public class PizzaCarController : MonoBehaviour
 			handBlock.SetActive(false);
 			stunStars.SetActive(true);
 			anim.SetBool("Stun", true);
-			// Normal is started again on every step while stunned, so stunned clears 7 seconds
-			// after the first of them starts.
-			StartCoroutine_Auto(Normal());
+			// Normal starts once while stunned, so stunned clears 7 seconds after the stun.
+			if (normal == null)
+				normal = StartCoroutine_Auto(Normal());
 
 
 		}
@@ -202,6 +204,7 @@ public class PizzaCarController : MonoBehaviour
     public virtual IEnumerator Normal()
 	{
 		yield return new WaitForSeconds(7);
+		normal = null;
 		stunned = false;
 	}
 

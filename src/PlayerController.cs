@@ -19,6 +19,7 @@ public class PlayerController : MonoBehaviour
 	bool runningLeft, runningRight, grow, boost, slow;
     float timer;
     bool starBool;
+	Coroutine normal, starOff;
 
     public virtual void Awake ()
 	{
@@ -126,9 +127,11 @@ public class PlayerController : MonoBehaviour
     public virtual System.Collections.IEnumerator Normal(float time)
 	{
 		yield return new WaitForSeconds(time);
+		normal = null;
 		anim.SetFloat("Speed", normalSpeed);
 		playerHealth.animChild.SetFloat("Speed", normalSpeed);
-		this.gameObject.tag = "Player";
+		if (!starBool)
+			this.gameObject.tag = "Player";
         grow = false;
         boost = false;
         slow = false;
@@ -137,8 +140,9 @@ public class PlayerController : MonoBehaviour
     public virtual System.Collections.IEnumerator StarOff()
 	{
 		yield return new WaitForSeconds(starTimer);
-
-		this.gameObject.tag = "Player";
+		starOff = null;
+		if (!grow)
+			this.gameObject.tag = "Player";
 		starBool = false;
 		starPower.Stop();
 	}
@@ -199,9 +203,9 @@ public class PlayerController : MonoBehaviour
 			transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(2, 2, 2), 2 * Time.deltaTime);
 			// The StarPower tag lets the car's collision check also accept the player.
 			this.gameObject.tag = "StarPower";
-			// Restarted every frame while active, so the first coroutine to finish ends the
-			// power-up.
-			StartCoroutine_Auto(Normal(7));
+			// One end at a time is pending, so a finished power-up cannot end a later one.
+			if (normal == null)
+				normal = StartCoroutine_Auto(Normal(7));
 		}
 
 		else
@@ -218,7 +222,8 @@ public class PlayerController : MonoBehaviour
 
 			if (!speedEffect.isPlaying)
 				speedEffect.Play();
-			StartCoroutine_Auto(Normal(7));
+			if (normal == null)
+				normal = StartCoroutine_Auto(Normal(7));
 		}
 
 		else
@@ -231,7 +236,8 @@ public class PlayerController : MonoBehaviour
             if(!starPower.isPlaying)
                 starPower.Play();
             this.gameObject.tag = "StarPower";
-            StartCoroutine_Auto(StarOff());
+			if (starOff == null)
+				starOff = StartCoroutine_Auto(StarOff());
         }
 
 		if (slow)
@@ -243,7 +249,8 @@ public class PlayerController : MonoBehaviour
 			if (!slowEffect.isPlaying)
 				slowEffect.Play();
 
-			StartCoroutine_Auto(Normal(10));
+			if (normal == null)
+				normal = StartCoroutine_Auto(Normal(10));
 		}
 
 		else

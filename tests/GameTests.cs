@@ -77,6 +77,17 @@ public class GameTests : IDisposable
 		Assert.Equal(1, Bar(), 2);
 		Run("put Star Player", "wait 0.1");
 		Assert.Equal("StarPower", Find("Player").tag);
+		// Boost ends while the star runs, then the star ends while grow runs: the tag holds.
+		Run("boost");
+		for (int frame = 0; frame < 550; frame++)
+		{
+			if (frame == 360)
+				Run("grow");
+			Run("wait 0.02");
+			Assert.Equal("StarPower", Find("Player").tag);
+		}
+		Run("star", "wait 0.1");
+		Assert.True(Find("StarPower").GetComponent<ParticleSystem>().isPlaying);
 	}
 
 	[Fact]
@@ -88,7 +99,7 @@ public class GameTests : IDisposable
 		Assert.True(Find("BoostAbility").GetComponent<Image>().fillAmount > 0.1f);
 		Run("wait 6.5");
 		Assert.True(Animator("Player").GetFloat("Speed") < controller.normalSpeed + 0.01f);
-		Run("wait 7", "grow", "wait 1");
+		Run("wait 0.5", "grow", "wait 1");
 		Assert.True(Find("Player").transform.localScale.x > 1.5f);
 		Run("slow", "wait 0.5");
 		Assert.Equal(0.5f, Time.timeScale);
@@ -112,6 +123,9 @@ public class GameTests : IDisposable
 		Assert.True(Animator("PizzaCarModel").GetBool("Stun"));
 		Run("wait 7.5");
 		Assert.False(Animator("PizzaCarModel").GetBool("Stun"));
+		ScoreManager.gold = 300;
+		Run("stun", "wait 0.1");
+		Assert.True(Animator("PizzaCarModel").GetBool("Stun"));
 	}
 
 	[Fact]
