@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class LevelManager : MonoBehaviour {
 	// Use this for initialization
@@ -13,7 +14,7 @@ public class LevelManager : MonoBehaviour {
 
 	public void LoadLevel(int scene)
 	{
-		LoadingManager.LoadScene (scene);
+		SceneManager.LoadScene (scene);
 	}
 
 	/// <summary>
