@@ -83,7 +83,7 @@ public class PizzaCarController : MonoBehaviour
 
 		// A new AnimBlock starts on every physics step, and each one fires Throw 5 seconds after
 		// it starts.
-		StartCoroutine_Auto(AnimBlock());
+		StartCoroutine(AnimBlock());
 		CheckDistance();
 
 		//Clamps the value of position so that it doesnt go outside the road range
@@ -116,7 +116,7 @@ public class PizzaCarController : MonoBehaviour
 			anim.SetBool("Stun", true);
 			// Normal starts once while stunned, so stunned clears 7 seconds after the stun.
 			if (normal == null)
-				normal = StartCoroutine_Auto(Normal());
+				normal = StartCoroutine(Normal());
 
 
 		}

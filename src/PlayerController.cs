@@ -205,7 +205,7 @@ public class PlayerController : MonoBehaviour
 			this.gameObject.tag = "StarPower";
 			// One end at a time is pending, so a finished power-up cannot end a later one.
 			if (normal == null)
-				normal = StartCoroutine_Auto(Normal(7));
+				normal = StartCoroutine(Normal(7));
 		}
 
 		else
@@ -223,7 +223,7 @@ public class PlayerController : MonoBehaviour
 			if (!speedEffect.isPlaying)
 				speedEffect.Play();
 			if (normal == null)
-				normal = StartCoroutine_Auto(Normal(7));
+				normal = StartCoroutine(Normal(7));
 		}
 
 		else
@@ -237,7 +237,7 @@ public class PlayerController : MonoBehaviour
                 starPower.Play();
             this.gameObject.tag = "StarPower";
 			if (starOff == null)
-				starOff = StartCoroutine_Auto(StarOff());
+				starOff = StartCoroutine(StarOff());
         }
 
 		if (slow)
@@ -250,7 +250,7 @@ public class PlayerController : MonoBehaviour
 				slowEffect.Play();
 
 			if (normal == null)
-				normal = StartCoroutine_Auto(Normal(10));
+				normal = StartCoroutine(Normal(10));
 		}
 
 		else
