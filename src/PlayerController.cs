@@ -210,7 +210,7 @@ public class PlayerController : MonoBehaviour
 
 		else
 		{
-			transform.localScale = Vector3.Lerp(transform.localScale, new Vector3(1, 1, 1), 2 * Time.deltaTime);
+			transform.localScale = Vector3.Lerp(transform.localScale, Vector3.one, 2 * Time.deltaTime);
 		}
 
 		//Raises the player's speed during a small timer
